@@ -23,8 +23,34 @@ public partial class DateTimePickerUC : System.Web.UI.UserControl
 
     public string tabindex { get; set; }
 
+    public HtmlInputText innercontrol
+    {
+        get { return txtDate; }
+    }
+
+    public string Text
+    {
+        get { return txtDate.Value; }
+        set { txtDate.Value = value; }
+    }
+
+    protected void Page_Init(object sender, EventArgs e)
+    {
+        // Before the page's Load, which reads the date.
+        if (TodayDate == "Y" && txtDate.Value == "")
+            txtDate.Value = DateTime.Now.ToString(DateFormat);
+    }
+
     protected void Page_Load(object sender, EventArgs e)
     {
 
+    }
+
+    protected void Page_PreRender(object sender, EventArgs e)
+    {
+        txtDate.Disabled = (Enabled == "N");
+        txtDate.Attributes["tabindex"] = tabindex;
+        if (AlphaAllowed == "N")
+            txtDate.Attributes["onkeypress"] = "return !/[a-z]/i.test(String.fromCharCode(event.which || event.keyCode));";
     }
 }

@@ -18,4 +18,9 @@ public partial class PopupHeader : System.Web.UI.UserControl
 	{
 
 	}
+
+	public void HideTopHeader()
+	{
+		divTopLinks.Visible = false;
+	}
 }

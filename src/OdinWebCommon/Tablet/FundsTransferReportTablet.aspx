@@ -9,7 +9,10 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
     <meta name="viewport" content="width=device-width, initial-scale=1.0, maximum-scale=1.0" />
+    <title>Funds Transfer Report</title>
     <%= strCSS %>
+    <script type="text/javascript" src="/javascript/jquery/jquery.min.js"></script>
+    <script type="text/javascript" src="../../js/FundsTransferReport.js"></script>
 </head>
 <body>
     <form id="frmFundsTransferReport" runat="server">
@@ -27,12 +30,14 @@
                 <input type="hidden" id="hidManagerVersion" runat="server" />
                 <input type="hidden" id="hidErrMsgTitle" runat="server" />
                 <input type="hidden" id="hidCSSFileName" runat="server" />
+                <input type="hidden" id="hidCommType" runat="server" />
+                <input type="hidden" id="hidMode" runat="server" value="M" />
 
                 <div id="fundsReport" class="pT05 taC"> 
                     <div class="clear bc11 container clearfix pT1 ">
                         <div class="col_1_5 taC">
                             <div class="" id="bounds">
-                                <label><input type="radio" id="rdoSearch_0" runat="server" GroupName="rdoSearch" name="toggle" checked="checked" /><span>All</span></label>
+                                <label><input type="radio" id="rdoSearch_0" runat="server" GroupName="rdoSearch" name="toggle" checked="true" /><span>All</span></label>
                                 <label><input type="radio" id="rdoSearch_1" runat="server" GroupName="rdoSearch" name="toggle" /><span>Date</span></label>
                             </div>
                         </div>
@@ -70,7 +75,7 @@
                         <div class="taC clear">
                             <ftweb:FTWebButton ID="btnSubmit" runat="server" CssClass="btn1" Text="Submit" TabIndex="6" OnClick="btnSubmit_Click" />
                             <ftweb:FTWebLiteral ID="excel" runat="server" Text="View in Excel:" />  &nbsp;<asp:ImageButton ID="imgbtnExcel" runat="server" ImageAlign="AbsMiddle" ImageUrl="Images/exel.gif" AlternateText="Write to ExcelSheet" style="border: 0; cursor: pointer" TabIndex="7" OnClick="imgbtnExcel_Click" />                                   
-                            <ftweb:FTWebLiteral ID="FTWebLiteral2" runat="server" Text="Print:" /> &nbsp;<asp:ImageButton ID="imgbtnPrint" runat="server" AlternateText="Print" style="border: 0; cursor: pointer" ImageUrl="~/images/print.gif" TabIndex="8" />
+                            <ftweb:FTWebLiteral ID="FTWebLiteral2" runat="server" Text="Print:" /> &nbsp;<asp:ImageButton ID="imgbtnPrint" runat="server" AlternateText="Print" style="border: 0; cursor: pointer" ImageUrl="~/images/print.gif" TabIndex="8" OnClick="imgbtnPrint_Click" />
                         </div>
                     </div>
                 </div>  

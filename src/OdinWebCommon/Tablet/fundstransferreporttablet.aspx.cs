@@ -270,7 +270,7 @@ namespace FT.PaymentGateway
                 {
                     if (e.Row.Cells[5].Text.Trim() == "Hold")
                     {
-                        bValue = Convert.ToDateTime(e.Row.Cells[11].Text) > Convert.ToDateTime(DateTime.Now.AddDays(-1).ToString("dd-MM-yyyy hh:mm:ss tt"));
+                        bValue = Convert.ToDateTime(e.Row.Cells[9].Text) > Convert.ToDateTime(DateTime.Now.AddDays(-1).ToString("dd-MM-yyyy hh:mm:ss tt"));
                         if (bValue == true)
                         {
                             e.Row.ForeColor = System.Drawing.Color.Blue;
@@ -291,7 +291,7 @@ namespace FT.PaymentGateway
                 try
                 {
                     dgfundstransferreport.DataSource = DBHelper.Select(new
-                                                          string[] { "sLoginId", "sProductName", "nAmount", "nTxnRefNo", "sBankId", "sDescription", "nResponseCode", "sResponseMessage", "sDateTime" },
+                                                          string[] { "sLoginId", "sProductName", "nAmount", "nTxnRefNo", "sBankId", "sDescription", "nResponseCode", "sResponseMessage", "sDateTime", "sHoldExpiryDate" },
                     "V_EXCELREPORTFUNDS", gobjFTWB.GetWebData("V_EXCELREPORTFUNDS", "dgfundstransferreport").DataTableSet);
 
                     dgfundstransferreport.AllowPaging = false;
@@ -313,6 +313,7 @@ namespace FT.PaymentGateway
                 exportGridArchive(dgfundstransferreport, iRow, "Funds Transfer", "FundsTransferInstructions.xls");
             else
             {
+                btnSubmit_Click(sender, e);
                 DataTable excelTableData = ((DataTable)Page.Items["ExcelData"]);
                 string filePath = ExportHelper.ExportDataToCSVFile(excelTableData);
 
