@@ -17,6 +17,16 @@ namespace FT
         {
             get { return ConfigurationManager.AppSettings["CSSFolder"]; }
         }
+
+        /// <summary>
+        /// Renders only HTML answers: on Mono, Response.End may end the request by CompleteRequest without stopping
+        /// the page, which would then append itself to a file it has already answered with.
+        /// </summary>
+        protected override void Render(System.Web.UI.HtmlTextWriter writer)
+        {
+            if (Response.ContentType == "text/html")
+                base.Render(writer);
+        }
     }
 
     public static class Utility

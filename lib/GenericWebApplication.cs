@@ -86,7 +86,15 @@ namespace FT.GenericWebApplication
                 Response.Write("<tr><td></td></tr>");
             }
             Response.Write("</table>" + swExport.ToString());
-            Response.End();
+            EndWith(Response);
+        }
+
+        /// <summary>Sends what is written and ends the request; the page's own rendering is left out.</summary>
+        internal static void EndWith(HttpResponse objResponse)
+        {
+            objResponse.Flush();
+            objResponse.SuppressContent = true;
+            HttpContext.Current.ApplicationInstance.CompleteRequest();
         }
 
         public override void VerifyRenderingInServerForm(Control control)
@@ -104,9 +112,7 @@ namespace FT.GenericWebApplication
             HttpResponse objResponse = HttpContext.Current.Response;
             objResponse.Clear();
             objResponse.Write("<html><head><title>Print</title></head><body onload=\"window.print();\">" + swPrint.ToString() + "</body></html>");
-            objResponse.Flush();
-            objResponse.SuppressContent = true;
-            HttpContext.Current.ApplicationInstance.CompleteRequest();
+            FTBasePageTablet.EndWith(objResponse);
         }
     }
 }
