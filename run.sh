@@ -47,9 +47,13 @@ start() {
 
 stop() {
     [ -f "$RUN/nginx.pid" ] && nginx -c "$RUN/nginx.conf" -p "$RUN" -e "$RUN/nginx-error.log" -s stop || true
-    [ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
-    [ -f "$RUN/db.pid" ] && kill "$(cat "$RUN/db.pid")" 2>/dev/null || true
-    rm -f "$RUN/fastcgi.pid"
+    for strPidFile in "$RUN/fastcgi.pid" "$RUN/db.pid"; do
+        [ -f "$strPidFile" ] || continue
+        local intPid; intPid=$(cat "$strPidFile")
+        kill "$intPid" 2>/dev/null || true
+        while kill -0 "$intPid" 2>/dev/null; do sleep 0.5; done
+        rm -f "$strPidFile"
+    done
 }
 
 case "${1:-}" in
@@ -64,6 +68,7 @@ case "${1:-}" in
     stop) stop ;;
     test)
         build
+        stop
         trap stop EXIT
         start
         FT_SITE_URL=$SITE FT_DB="Server=127.0.0.1;Port=$DB_PORT;Database=ft;User ID=ft;Password=ft" dotnet test "$ROOT/tests" -nologo
