@@ -9,10 +9,8 @@ namespace FundsTransferReport.Tests
     [Collection("Site")]
     public class OdinReportTests
     {
-        static readonly DateTime Today = DateTime.Today.AddHours(10);
+        static readonly DateTime Today = Site.Today;
         readonly Site site = new Site();
-
-        string[] RefNos() => site.Rows().Select(cells => cells[3]).ToArray();
 
         [Fact]
         public void OpenShowsTheManagersBanksTodayAndTheBackLink()
@@ -38,17 +36,17 @@ namespace FundsTransferReport.Tests
             site.SignIn(Site.Odin, "OSUB");
 
             site.Post("btnSubmit");
-            Assert.Equal(new[] { "7101", "7104" }, RefNos());
+            Assert.Equal(new[] { "7101", "7104" }, site.RefNos());
 
             site.Post("btnSubmit", new() { ["rdoStatus"] = "1" });
-            Assert.Equal(new[] { "7102" }, RefNos());
+            Assert.Equal(new[] { "7102" }, site.RefNos());
 
             string from = Today.AddDays(-4).ToString("dd-MM-yyyy"), to = Today.AddDays(-1).ToString("dd-MM-yyyy");
             site.Post("btnSubmit", new() { ["toggle"] = "rdoSearch_1", ["txtFromDate$txtDate"] = from, ["txtToDate$txtDate"] = to, ["rdoStatus"] = "2" });
-            Assert.Equal(new[] { "7103" }, RefNos());
+            Assert.Equal(new[] { "7103" }, site.RefNos());
 
             site.Post("btnSubmit", new() { ["toggle"] = "rdoSearch_0", ["ddlBank"] = "902" });
-            Assert.Equal(new[] { "7104" }, RefNos());
+            Assert.Equal(new[] { "7104" }, site.RefNos());
 
             site.Post("btnSubmit", new() { ["toggle"] = "rdoSearch_1", ["txtFromDate$txtDate"] = "01-01-2001", ["txtToDate$txtDate"] = "02-01-2001" });
             Assert.Empty(site.Rows());
@@ -64,7 +62,7 @@ namespace FundsTransferReport.Tests
             site.Post("btnSubmit");
             Assert.Equal(10, site.Rows().Count);
             site.Post(null, new() { ["__EVENTTARGET"] = "dgfundstransferreport", ["__EVENTARGUMENT"] = "Page$2" });
-            Assert.Equal(new[] { "7211" }, RefNos());
+            Assert.Equal(new[] { "7211" }, site.RefNos());
         }
 
         [Fact]

@@ -33,6 +33,7 @@ namespace FundsTransferReport.Tests
         static readonly string Db = Environment.GetEnvironmentVariable("FT_DB") ?? "Server=127.0.0.1;Port=3407;Database=ft;User ID=ft;Password=ft";
         public const string Odin = "/OdinWebCommon/Tablet/FundsTransferReportTablet.aspx";
         public const string Tablet = "/TabletVersions/FundsTransferReportTablet.aspx";
+        public static readonly DateTime Today = DateTime.Today.AddHours(10);
 
         readonly HttpClient client;
         public HttpResponseMessage Last;
@@ -109,6 +110,9 @@ namespace FundsTransferReport.Tests
             }
             return fields;
         }
+
+        /// <summary>The Transaction Ref No of each row of the report grid.</summary>
+        public string[] RefNos() => Rows().Select(cells => cells[3]).ToArray();
 
         /// <summary>The data rows of the report grid, each as its cells' texts.</summary>
         public List<string[]> Rows() => Regex.Matches(Regex.Match(Html, "id=\"dgfundstransferreport\".*?</table>", RegexOptions.Singleline).Value, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline)

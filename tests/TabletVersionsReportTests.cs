@@ -8,10 +8,8 @@ namespace FundsTransferReport.Tests
     [Collection("Site")]
     public class TabletVersionsReportTests
     {
-        static readonly DateTime Today = DateTime.Today.AddHours(10);
+        static readonly DateTime Today = Site.Today;
         readonly Site site = new Site();
-
-        string[] RefNos() => site.Rows().Select(cells => cells[3]).ToArray();
 
         bool SentToError() => site.Last.RequestMessage.RequestUri.AbsolutePath.EndsWith("/Error.aspx");
 
@@ -49,7 +47,7 @@ namespace FundsTransferReport.Tests
             Assert.Contains("<option value=\"INGHOLD\">ING Hold</option>", site.Html);
             Assert.DoesNotContain("Test Bank Three", site.Html);
             Assert.Contains("<span style=\"visibility:hidden;\"><input id=\"rdoStatus_3\"", site.Html);
-            Assert.Equal(new[] { "8101" }, RefNos());
+            Assert.Equal(new[] { "8101" }, site.RefNos());
         }
 
         [Fact]
@@ -69,14 +67,14 @@ namespace FundsTransferReport.Tests
             Assert.DoesNotContain("Hold Expiry Date", site.Html);
 
             site.Post("btnSubmit", new() { ["rdoStatus"] = "1" });
-            Assert.Equal(new[] { "8203" }, RefNos());
+            Assert.Equal(new[] { "8203" }, site.RefNos());
 
             site.Post("btnSubmit", new() { ["rdoStatus"] = "0", ["ddlBank"] = "INGHOLD" });
-            Assert.Equal(new[] { "8205" }, RefNos());
+            Assert.Equal(new[] { "8205" }, site.RefNos());
             Assert.Contains(">Hold Expiry Date</th>", site.Html);
 
             site.Post("btnSubmit", new() { ["toggle"] = "rdoSearch_0", ["ddlBank"] = "-1", ["rdoStatus"] = "1" });
-            Assert.Equal(new[] { "8203", "8204" }, RefNos());
+            Assert.Equal(new[] { "8203", "8204" }, site.RefNos());
 
             site.Post("btnSubmit", new() { ["toggle"] = "rdoSearch_1", ["txtFromDate$txtDate"] = "01-01-2001", ["txtToDate$txtDate"] = "02-01-2001" });
             Assert.Empty(site.Rows());
@@ -91,7 +89,7 @@ namespace FundsTransferReport.Tests
             site.SignIn(Site.Tablet, "TPAGE");
             Assert.Equal(10, site.Rows().Count);
             site.Post(null, new() { ["__EVENTTARGET"] = "dgfundstransferreport", ["__EVENTARGUMENT"] = "Page$2" });
-            Assert.Equal(new[] { "8311" }, RefNos());
+            Assert.Equal(new[] { "8311" }, site.RefNos());
         }
 
         [Fact]
@@ -115,12 +113,12 @@ namespace FundsTransferReport.Tests
             Site.Transfer(8503, "TADV", Today, product: "1");
             Site.Transfer(8504, "TADV", Today.AddDays(-1), product: "8");
             site.SignIn(Site.Tablet, "TADV", query: "?AdvFundsView=Y&ProductId=2");
-            Assert.Equal(new[] { "8501" }, RefNos());
+            Assert.Equal(new[] { "8501" }, site.RefNos());
             Assert.DoesNotContain("divTopLinks", site.Html);
             Assert.Contains("<table id=\"tblFilters\" class=\"clear bc11 container pT1\" style=\"display:none;\">", site.Html);
 
             site.SignIn(Site.Tablet, "TADV", query: "?AdvFundsView=Y&ProductId=1");
-            Assert.Equal(new[] { "8503" }, RefNos());
+            Assert.Equal(new[] { "8503" }, site.RefNos());
         }
 
         [Fact]
