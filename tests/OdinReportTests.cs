@@ -102,6 +102,10 @@ namespace FundsTransferReport.Tests
             string csv = site.Get("/OdinWebCommon/Tablet/DownloadFile.ashx");
             Assert.StartsWith("\"sLoginId\",\"sProductName\"", csv);
             Assert.Contains("\"OXLS\",\"Product 1\",\"1\",\"150.25\",\"7501\"", csv);
+
+            site.Get(Site.Odin);
+            site.Post("imgbtnExcel", new() { ["rdoStatus"] = "1" });
+            Assert.Contains("No details found for specified search id", site.Html);
         }
 
         [Fact]

@@ -59,12 +59,17 @@ namespace FundsTransferReport.Tests
             Site.Transfer(8203, "TSUB", Today.AddDays(-2), code: 7);
             Site.Transfer(8204, "TSUB", Today.AddDays(-9), code: 7);
             Site.Transfer(8205, "TSUB", Today.AddDays(-2), bank: "INGHOLD", hold: DateTime.Today);
+            Site.ClearUser("TSUBX");
+            Site.Transfer(8206, "TSUBX", Today.AddDays(-2));
             site.SignIn(Site.Tablet, "TSUB");
             string from = Today.AddDays(-3).ToString("dd-MM-yyyy"), to = Today.ToString("dd-MM-yyyy");
 
             site.Post("btnSubmit", new() { ["toggle"] = "rdoSearch_1", ["txtFromDate$txtDate"] = from, ["txtToDate$txtDate"] = to, ["rdoStatus"] = "2" });
             Assert.Equal(new[] { "8201:Success", "8202:Pending", "8203:Failure", "8205:Success" }, site.Rows().Select(cells => cells[3] + ":" + cells[7]));
             Assert.DoesNotContain("Hold Expiry Date", site.Html);
+
+            site.Post("btnSubmit", new() { ["hdClientId"] = "TSUBX" });
+            Assert.Equal(new[] { "8201", "8202", "8203", "8205" }, site.RefNos());
 
             site.Post("btnSubmit", new() { ["rdoStatus"] = "1" });
             Assert.Equal(new[] { "8203" }, site.RefNos());

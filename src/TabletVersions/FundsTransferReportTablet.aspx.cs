@@ -300,8 +300,8 @@ namespace FT.PaymentGateway
 
                 if (blnFetchAllRecord)
                 {
-                    strQuery = "Exec stp_GetFundsTransferReport '" + hdClientId.Value.Replace("'", "''") + "', " +
-                               "0, 0, " + iStatus + ", '" + hidGroupID.Value.Trim().Replace("'", "''") + "', '" + strBankCode.Replace("'", "''") + "', '" + hidManagerVersion.Value.Replace("'", "''") + "'";
+                    strQuery = "Exec stp_GetFundsTransferReport '" + Convert.ToString(Session["UserID"]).Replace("'", "''") + "', " +
+                               "0, 0, " + iStatus + ", '" + Convert.ToString(Session["GroupId"]).Trim().Replace("'", "''") + "', '" + strBankCode.Replace("'", "''") + "', '" + hidManagerVersion.Value.Replace("'", "''") + "'";
                 }
                 else
                 {
@@ -310,7 +310,7 @@ namespace FT.PaymentGateway
 
                     lStartDate = ((((startyear * 100) + startMon) * 100) + startDay);
                     lEndDate = (((endyear * 100) + endMon) * 100) + endDay;
-                    strQuery = "Exec stp_GetFundsTransferReport '" + hdClientId.Value.Replace("'", "''") + "', " + lStartDate + ", " + lEndDate + ", " + iStatus + ", '" + hidGroupID.Value.Trim().Replace("'", "''") + "', '" + strBankCode.Replace("'", "''") + "', '" + hidManagerVersion.Value.Replace("'", "''") + "'";
+                    strQuery = "Exec stp_GetFundsTransferReport '" + Convert.ToString(Session["UserID"]).Replace("'", "''") + "', " + lStartDate + ", " + lEndDate + ", " + iStatus + ", '" + Convert.ToString(Session["GroupId"]).Trim().Replace("'", "''") + "', '" + strBankCode.Replace("'", "''") + "', '" + hidManagerVersion.Value.Replace("'", "''") + "'";
                 }
 
                 dsFundsTranserDetails = dfFundsTransferDetails.ExecuteDataSet(strQuery, ref inoOfDays, ref strMessage);

@@ -203,8 +203,6 @@ namespace FT.PaymentGateway
                          }
 
                     }
-
-                    Page.Items.Add("ExcelData", dt);
                 }
                 else
                 {
@@ -257,6 +255,7 @@ namespace FT.PaymentGateway
                 divExcelPrint.Visible = false;
 
             }
+            Page.Items.Add("ExcelData", dt);
             if (hidCommType.Value != "PopUpTablet.aspx")
                 txtFromDate.Enabled = txtToDate.Enabled = (rdoSearch_1.Checked == true) ? "Y" : "N";
         }
