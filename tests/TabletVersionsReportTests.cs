@@ -59,7 +59,6 @@ namespace FundsTransferReport.Tests
             Site.Transfer(8203, "TSUB", Today.AddDays(-2), code: 7);
             Site.Transfer(8204, "TSUB", Today.AddDays(-9), code: 7);
             Site.Transfer(8205, "TSUB", Today.AddDays(-2), bank: "INGHOLD", hold: DateTime.Today);
-            Site.ClearUser("TSUBX");
             Site.Transfer(8206, "TSUBX", Today.AddDays(-2));
             site.SignIn(Site.Tablet, "TSUB");
             string from = Today.AddDays(-3).ToString("dd-MM-yyyy"), to = Today.ToString("dd-MM-yyyy");
