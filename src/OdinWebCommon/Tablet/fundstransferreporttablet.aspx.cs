@@ -117,7 +117,7 @@ namespace FT.PaymentGateway
                 sToDate = Generic.ToDate(this.txtToDate.innercontrol.Value);
             }
 
-            DataTable dt = FundsTransferBL.GetFundsTransferReport(ddlBank.SelectedItem.Value.ToString(), rdoStatus.Items.FindByText(((rdoStatus.SelectedItem.ToString()))).Value,
+            DataTable dt = FundsTransferBL.GetFundsTransferReport(ddlBank.SelectedItem.Value, rdoStatus.Items.FindByText(rdoStatus.SelectedItem.ToString()).Value,
             sFromDate, sToDate, FTSessionInfo.sGroupID, FTSessionInfo.sClientID);
             if (dt.Rows.Count > 0)
             {
@@ -239,12 +239,12 @@ namespace FT.PaymentGateway
                 imgbtnExcel.Visible = true;
                 if (hidCommType.Value == "PopUpTablet.aspx")
                 {
-                    ((DataControlField)dgfundstransferreport.Columns[0]).Visible = false;
-                    ((DataControlField)dgfundstransferreport.Columns[2]).Visible = true;
+                    dgfundstransferreport.Columns[0].Visible = false;
+                    dgfundstransferreport.Columns[2].Visible = true;
                     if (ddlType.SelectedValue != "2")
-                        ((DataControlField)dgfundstransferreport.Columns[8]).Visible = true;
+                        dgfundstransferreport.Columns[8].Visible = true;
                     else
-                        ((DataControlField)dgfundstransferreport.Columns[8]).Visible = false;
+                        dgfundstransferreport.Columns[8].Visible = false;
                 }
             }
             else
