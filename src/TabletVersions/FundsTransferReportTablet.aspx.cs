@@ -72,7 +72,7 @@ namespace FT.PaymentGateway
                         }
                     }
 
-                    if (Request.QueryString["AdvFundsView"] != null && Convert.ToString(Request.QueryString["AdvFundsView"]) == "Y")
+                    if (Request.QueryString["AdvFundsView"] != null && Request.QueryString["AdvFundsView"] == "Y")
                     {
                         isRequestFromFundsView = true;
                     }
@@ -91,7 +91,7 @@ namespace FT.PaymentGateway
 
                         if (Request.QueryString["ProductId"] != null)
                         {
-                            hdProduct.Value = Convert.ToString(Request.QueryString["ProductId"]);
+                            hdProduct.Value = Request.QueryString["ProductId"];
                         }
                     }
 
@@ -293,7 +293,7 @@ namespace FT.PaymentGateway
                 {
                     blnFetchAllRecord = false;
                 }
-                else if (Convert.ToString(ddlType.SelectedValue) == "A")
+                else if (ddlType.SelectedValue == "A")
                 {
                     blnFetchAllRecord = true;
                 }
@@ -437,7 +437,7 @@ namespace FT.PaymentGateway
             }
             catch (Exception e)
             {
-                LogWriter.WriteLog("FundsTransferReport.aspx", "ConvertToNormalDate", e.Message.ToString(), "PG");
+                LogWriter.WriteLog("FundsTransferReport.aspx", "ConvertToNormalDate", e.Message, "PG");
             }
             return strDate;
         }
@@ -492,14 +492,13 @@ namespace FT.PaymentGateway
                     e.Row.Cells[6].Style.Add("display", "none");//Status Code
                 }
 
-                if (((int)e.Row.RowType) == ((int)DataControlRowType.Header))
+                if (e.Row.RowType == DataControlRowType.Header)
                 {
                     if (e.Row.Cells.Count > 1)
                     {
                         for (int i = 0; i < e.Row.Cells.Count; i++)
                         {
-                            String strTranslatedtxt = ResourceManager.GetCultureSpecificNames(e.Row.Cells[i].Text);
-                            e.Row.Cells[i].Text = strTranslatedtxt;
+                            e.Row.Cells[i].Text = ResourceManager.GetCultureSpecificNames(e.Row.Cells[i].Text);
                         }
                     }
                     else
